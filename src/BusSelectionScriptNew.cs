@@ -54,7 +54,8 @@ public class BusSelectionScriptNew : MonoBehaviour {
 	public void rightButtonClicked(){
 		 
 		if (currentBus == 1) {
-
+			HideAllBuses();
+			Bus4.SetActive(true);
 		} else if (currentBus == 2) {
 			HideAllBuses();
 			Bus1.SetActive(true);
@@ -96,7 +97,8 @@ public class BusSelectionScriptNew : MonoBehaviour {
 			HideAllBuses();
 			Bus4.SetActive(true);
 		} else if (currentBus == 4) {
-			 
+			HideAllBuses();
+			Bus1.SetActive(true);
 		}
 
 		if (currentBus == 4) {

@@ -40,6 +40,7 @@ public class GameplayScript : MonoBehaviour {
 	}
 
 	public void ShowGameButtons(){
+		isGameStarted = true;
 		for (int i = 0; i < GameButtons.Length; ++i) {
 			GameButtons[i].SetActive(true);
 		}
