@@ -42,7 +42,7 @@ public static class Player {
 		} else if (words[0] == "press" && words.Length == 2 && Enum.TryParse(words[1], out KeyCode key)) {
 			Input.pressed = key;
 			Frame();
-		} else if (words.Length <= 2) {
+		} else if (words.Length == 1 || words.Length == 2 && int.TryParse(words[1], out _)) {
 			Click(words[0], words.Skip(1).Select(int.Parse).Cast<object>().ToArray());
 		} else {
 			Console.WriteLine("unknown: " + line);
