@@ -1,6 +1,7 @@
 // The player: does the engine's part for the scripts in src/. It lays out each scene's objects,
 // runs frames and takes typed lines (see README.md).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -51,7 +52,7 @@ public static class Player {
 
 	// Calls a public method of an active script, as a UI button would, then runs one frame.
 	static void Click(string method, object[] args) {
-		var target = GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>()
+		var target = ActiveScripts()
 			.Select(b => (script: b, method: b.GetType().GetMethod(method)))
 			.FirstOrDefault(t => t.method != null && t.method.DeclaringType == t.script.GetType() && t.method.GetParameters().Length == args.Length);
 		if (target.method == null) {
@@ -62,9 +63,13 @@ public static class Player {
 		Frame();
 	}
 
+	static IEnumerable<MonoBehaviour> ActiveScripts() {
+		return GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>();
+	}
+
 	static void Frame() {
 		Time.deltaTime = step * Time.timeScale;
-		foreach (MonoBehaviour script in GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+		foreach (MonoBehaviour script in ActiveScripts().ToList())
 			script.Tick();
 		Input.pressed = null;
 		if (Application.next != null) {
