@@ -21,7 +21,7 @@ public class GameplayScript : MonoBehaviour {
 	public GameObject GameFailDialog;
 
 	void Awake(){
-		GameObject go = Instantiate(Resources.Load("ForkLifterEnviroment", typeof(GameObject))) as GameObject;
+		Instantiate(Resources.Load("ForkLifterEnviroment", typeof(GameObject)));
 	}
 	// Use this for initialization
 	void Start () {
@@ -70,7 +70,7 @@ public class GameplayScript : MonoBehaviour {
 			currentTime -= Time.deltaTime;
 			TimeText.text = ToMinuteSeconds(currentTime);
 		}
-		else if (isGameStarted && !isGameComplete && currentTime <=0& !PauseMenuScript.isGamePaused) {
+		else if (isGameStarted && !isGameComplete && currentTime <=0 && !PauseMenuScript.isGamePaused) {
 			 
 			ShowGameOver();
 		}
