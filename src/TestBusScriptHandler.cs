@@ -42,7 +42,6 @@ public class TestBusScriptHandler : MonoBehaviour {
 	public void fork1Clicked()
 	{
 		PlayerPrefs.SetInt("SelectedBus", 1);
-		int level = PlayerPrefs.GetInt("CurrentLevel", 1);
 		Application.LoadLevel("Level1");
 	}
 
@@ -51,7 +50,6 @@ public class TestBusScriptHandler : MonoBehaviour {
 		if(locked.activeInHierarchy == false)
 		{
 			PlayerPrefs.SetInt("SelectedBus", 2);
-			int level = PlayerPrefs.GetInt("CurrentLevel", 1);
 			Application.LoadLevel("Level1");
 		}
 	}
@@ -90,8 +88,8 @@ public class TestBusScriptHandler : MonoBehaviour {
 	{
 		BuyDialog.SetActive(false);
 		
-		// Builds "Bus2Status", the key that Start and Update read.
-		PlayerPrefs.SetInt("Bus" + 2 + "Status", 1);
+		// Start and Update read this key.
+		PlayerPrefs.SetInt("Bus2Status", 1);
 
 		int cash = PlayerPrefs.GetInt("UserCash");
 		// For example, 12000 cash becomes 2000.
