@@ -4,10 +4,10 @@ public class splash : MonoBehaviour {
 
 	void Start () {
 		AddsCalling.SplasAds();
-		// The string must match the method name New.
-		Invoke ("New", 3.5f );
+		// The string must match the method name LoadMainMenu.
+		Invoke ("LoadMainMenu", 3.5f );
 	}
-	void New()
+	void LoadMainMenu()
 	{
 		UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
 	}
